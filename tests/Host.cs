@@ -73,6 +73,30 @@ namespace tests
             return f => { Assert.Equal(caption, f.Text); f.Close(); };
         }
 
+        /// <summary>
+        /// Answers a Save or Open file dialog with the path; asserts the proposed file name if given.
+        /// </summary>
+        public static Action<Form> FileDialog(string path, string proposed = null)
+        {
+            return f =>
+            {
+                ComboBox name = f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                if (proposed != null) Assert.Equal(proposed, name.Text);
+                name.Text = path;
+                f.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+            };
+        }
+
+        public static Action<Form> FolderDialog(string path)
+        {
+            return f =>
+            {
+                var owner = f.GetType().GetField("owner", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                ((FolderBrowserDialog)owner.GetValue(f)).SelectedPath = path;
+                f.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            };
+        }
+
         public static string Output(Action action)
         {
             TextWriter old = Console.Out;

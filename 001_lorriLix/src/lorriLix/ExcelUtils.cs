@@ -1,7 +1,10 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Excel = Microsoft.Office.Interop.Excel;
 
 using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
 using lorriLix.Properties;
 
 namespace lorriLix
@@ -77,13 +80,25 @@ namespace lorriLix
         }
 
         /// <summary>
-        /// Saves the workbook to the path, closes it and quits Excel without showing it.
+        /// Saves the workbook to the path and closes it, without showing Excel.
         /// </summary>
         public void SaveAndClose(string path)
         {
             exWB.SaveAs(path);
             exWB.Close();
-            exApp.Quit();
+        }
+
+        /// <summary>
+        /// The schedules selected in the project browser, in selection order. With none, a message
+        /// asks for them and the list is empty.
+        /// </summary>
+        public static List<ViewSchedule> GetSelectedSchedules(UIDocument uiDoc)
+        {
+            List<ViewSchedule> schedules = uiDoc.Selection.GetElementIds()
+                .Select(id => uiDoc.Document.GetElement(id)).OfType<ViewSchedule>().ToList();
+            if (schedules.Count == 0)
+                System.Windows.Forms.MessageBox.Show("Please select schedules in the project browser first.", "Export to Excel");
+            return schedules;
         }
     }
 }
