@@ -41,6 +41,11 @@ namespace Autodesk.Revit.DB
             return id != null && elements.TryGetValue(id.IntegerValue, out e) ? e : null;
         }
 
+        public Element GetElement(Reference reference)
+        {
+            return GetElement(reference.ElementId);
+        }
+
         public Units GetUnits()
         {
             return new Units(lengthUnits);
