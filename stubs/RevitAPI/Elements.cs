@@ -164,22 +164,7 @@ namespace Autodesk.Revit.DB
 
     public class RevitLinkInstance : Element { }
 
-    public class ImportInstance : Element
-    {
-        public bool IsLinked { get; private set; }
-
-        internal override void Read(XElement x)
-        {
-            base.Read(x);
-            IsLinked = (bool?)x.Attribute("linked") ?? false;
-        }
-
-        internal override void Write(XElement x)
-        {
-            base.Write(x);
-            x.Add(new XAttribute("linked", IsLinked));
-        }
-    }
+    public class ImportInstance : Element { }
 
     public class View : Element
     {
