@@ -36,8 +36,6 @@ namespace Microsoft.Office.Interop.Excel
     {
         internal List<Workbook> open = new List<Workbook>();
 
-        public int Count { get { return open.Count; } }
-
         public Workbook Add()
         {
             Workbook wb = new Workbook(this, "Book" + (open.Count + 1));
@@ -118,10 +116,10 @@ namespace Microsoft.Office.Interop.Excel
 
         public Worksheet this[int index] { get { return list[index - 1]; } }
 
-        public Worksheet Add(object Before = null, object After = null)
+        public Worksheet Add(object After = null)
         {
             Worksheet ws = new Worksheet { Name = "Sheet" + (list.Count + 1) };
-            int at = Before != null ? list.IndexOf((Worksheet)Before) : After != null ? list.IndexOf((Worksheet)After) + 1 : list.Count;
+            int at = After != null ? list.IndexOf((Worksheet)After) + 1 : list.Count;
             list.Insert(at, ws);
             wb.ActiveSheet = ws;
             return ws;

@@ -139,7 +139,7 @@ namespace Autodesk.Revit.DB
     public enum TransactionStatus { Uninitialized, Started, Committed, RolledBack }
 
     /// <summary>
-    /// Start snapshots the document; RollBack, or Dispose without Commit, restores it.
+    /// Start snapshots the document; Dispose without Commit restores it.
     /// </summary>
     public class Transaction : IDisposable
     {
@@ -149,16 +149,9 @@ namespace Autodesk.Revit.DB
 
         public Transaction(Document document) { doc = document; }
 
-        public Transaction(Document document, string name_) { doc = document; name = name_; }
-
         public TransactionStatus Start(string name_)
         {
             name = name_;
-            return Start();
-        }
-
-        public TransactionStatus Start()
-        {
             if (doc.openTransaction != null || string.IsNullOrEmpty(name))
                 throw new InvalidOperationException("A transaction needs a name and no other open transaction.");
             snapshot = doc.ToXml();
@@ -173,7 +166,7 @@ namespace Autodesk.Revit.DB
             return TransactionStatus.Committed;
         }
 
-        public TransactionStatus RollBack()
+        private TransactionStatus RollBack()
         {
             if (doc.openTransaction != this) throw new InvalidOperationException("The transaction has not been started.");
             doc.openTransaction = null;
@@ -201,8 +194,6 @@ namespace Autodesk.Revit.DB
             items = items.Where(type.IsInstanceOfType).ToList();
             return this;
         }
-
-        public IList<Element> ToElements() { return items.ToList(); }
 
         public IEnumerator<Element> GetEnumerator() { return items.GetEnumerator(); }
 

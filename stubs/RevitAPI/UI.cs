@@ -46,7 +46,6 @@ namespace Autodesk.Revit.UI
 
         public Document Document { get; private set; }
         public Selection.Selection Selection { get; private set; }
-        public View ActiveView { get { return Document.ActiveView; } }
         public View ActiveGraphicalView { get { return Document.ActiveView; } }
     }
 
