@@ -11,7 +11,6 @@ namespace pririRio
     /// The three link commands share this code and differ only in the kind of link they collect;
     /// LinksForm then shows and applies the chosen link's visibility per view.
     /// </summary>
-    [Transaction(TransactionMode.Manual)]
     public abstract class VisibilityCmd : IExternalCommand
     {
         protected abstract string Kind { get; }
@@ -46,6 +45,7 @@ namespace pririRio
         }
     }
 
+    [Transaction(TransactionMode.Manual)]
     public class RVTVisibilityCmd : VisibilityCmd
     {
         protected override string Kind { get { return "RVT"; } }
@@ -53,6 +53,7 @@ namespace pririRio
         protected override IEnumerable<Element> Collect(Document doc) { return RevitLinks(doc, false); }
     }
 
+    [Transaction(TransactionMode.Manual)]
     public class IFCVisibilityCmd : VisibilityCmd
     {
         protected override string Kind { get { return "IFC"; } }
@@ -63,6 +64,7 @@ namespace pririRio
     /// <summary>
     /// CAD import instances, linked or imported.
     /// </summary>
+    [Transaction(TransactionMode.Manual)]
     public class CADVisibilityCmd : VisibilityCmd
     {
         protected override string Kind { get { return "CAD"; } }

@@ -13,7 +13,6 @@ namespace ixneNex
     /// Settings: each turns every selected element that has a location point about a vertical
     /// axis through that point, in one Transaction.
     /// </summary>
-    [Transaction(TransactionMode.Manual)]
     public abstract class QRCmd : IExternalCommand
     {
         /// <summary>
@@ -54,16 +53,19 @@ namespace ixneNex
         }
     }
 
+    [Transaction(TransactionMode.Manual)]
     public class QRCmd1 : QRCmd
     {
         protected override double Angle { get { return Settings.Default.angle1; } }
     }
 
+    [Transaction(TransactionMode.Manual)]
     public class QRCmd2 : QRCmd
     {
         protected override double Angle { get { return Settings.Default.angle2; } }
     }
 
+    [Transaction(TransactionMode.Manual)]
     public class QRCmd3 : QRCmd
     {
         protected override double Angle { get { return Settings.Default.angle3; } }

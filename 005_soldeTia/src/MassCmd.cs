@@ -14,7 +14,6 @@ namespace soldeTia
     /// element, checks the other sheets in SheetsForm, and the element is placed on each checked
     /// sheet at the same location, in one Transaction.
     /// </summary>
-    [Transaction(TransactionMode.Manual)]
     public abstract class MassCmd : IExternalCommand
     {
         protected abstract string Title { get; }
@@ -74,6 +73,7 @@ namespace soldeTia
         }
     }
 
+    [Transaction(TransactionMode.Manual)]
     public class MassLegCmd : MassCmd
     {
         protected override string Title { get { return "Replicate Legend"; } }
@@ -93,6 +93,7 @@ namespace soldeTia
         }
     }
 
+    [Transaction(TransactionMode.Manual)]
     public class MassViewCmd : MassCmd
     {
         protected override string Title { get { return "Replicate View"; } }
@@ -116,6 +117,7 @@ namespace soldeTia
         }
     }
 
+    [Transaction(TransactionMode.Manual)]
     public class MassSchedCmd : MassCmd
     {
         protected override string Title { get { return "Replicate Schedule"; } }
