@@ -18,7 +18,7 @@ namespace Autodesk.Revit.DB
         internal ElementId activeViewId;
         private DisplayUnitType lengthUnits;
 
-        public string Title { get; private set; }
+        internal string Title { get; private set; }
         public bool IsFamilyDocument { get; private set; }
         public FamilyManager FamilyManager { get; private set; }
         public View ActiveView { get { return GetElement(activeViewId) as View; } }

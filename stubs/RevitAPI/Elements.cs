@@ -42,8 +42,6 @@ namespace Autodesk.Revit.DB
 
         public Parameter get_Parameter(BuiltInParameter parameterId) { return new Parameter(this, parameterId); }
 
-        public ElementId GetTypeId() { return typeId; }
-
         public ElementId ChangeTypeId(ElementId typeId_)
         {
             Document.CheckModifiable();

@@ -49,7 +49,7 @@ namespace Autodesk.Revit.UI
         public View ActiveGraphicalView { get { return Document.ActiveView; } }
     }
 
-    public enum ContextualHelpType { Url, ChmFile }
+    public enum ContextualHelpType { Url }
 
     public class ContextualHelp
     {
