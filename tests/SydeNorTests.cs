@@ -58,6 +58,16 @@ namespace tests
                 f.Get<NumericUpDown>("numericUpDown2").Value = 2.5M;
                 f.Press("button4");
                 Assert.Equal(2, Rows(f, 2).Length);
+                // A typed size that is not positive, or that another row has, is reverted.
+                DataGridViewCell added = dg.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[2].Value == "3.0").Cells[2];
+                foreach (string typed in new[] { "0", "2.5" })
+                {
+                    dg.CurrentCell = added;
+                    dg.BeginEdit(true);
+                    dg.EditingControl.Text = typed;
+                    dg.EndEdit();
+                    Assert.Equal("3.0", added.Value);
+                }
                 f.Close();
             });
         }
@@ -91,17 +101,23 @@ namespace tests
         [Fact]
         public void SourceRowNeedsANewSizeThenTakesTheNewNames()
         {
-            Document doc = Family();
+            Document doc = Host.Model(string.Format(Label, 2.5 / 304.8) + "<FamilyType name='Tag 2.5 mm' current='true'/><FamilyType name='Big 2.5 mm'/>",
+                "family='true' units='DUT_MILLIMETERS' selection='3'");
             Host.Run("sydeNor", "sydeNor.MultisizeTags", doc, f =>
             {
                 f.Press("button1");
+                f.Get<TextBox>("textBox1").Text = "Big ";
+                f.Press("button2");
+                // The name of another type: nothing is created and the dialog stays open.
+                f.Press("button1");
                 f.Get<TextBox>("textBox1").Text = "Small ";
                 f.Get<TextBox>("textBox2").Text = "Text ";
-                f.Press("button2");
                 f.Press("button1");
-            }, Host.Message("ObdeVex - Error"));
+            }, Host.Message("ObdeVex - Error"), Host.Message("ObdeVex - Error"));
             Assert.Equal("Small 2.5 mm", doc.FamilyManager.CurrentType.Name);
+            Assert.Equal(1, doc.FamilyManager.CurrentType.values["VISIBILITY_Small 2.5 mm"]);
             Assert.Equal("Text 2.5 mm", doc.GetElement(new ElementId(2)).Name);
+            Assert.Equal(3, doc.FamilyManager.Types.Count);
         }
 
         [Fact]

@@ -385,7 +385,8 @@ namespace sydeNor
                             fManager.Set(param, 0);
 
                             // A rename can throw, for example when another type already has that
-                            // name. In that case the existing name is kept and processing goes on.
+                            // name. The source switch would then never match the type's name, so
+                            // nothing is created and the dialog stays open for another name.
                             if (fManager.CurrentType.Name != r.Cells[0].Value.ToString())
                             {
                                 try
@@ -394,7 +395,9 @@ namespace sydeNor
                                 }
                                 catch
                                 {
-                                    // Ignore
+                                    MessageBox.Show("The current family type can't be renamed to " + r.Cells[0].Value +
+                                        ": the name is empty or already in use.", appName + " - Error");
+                                    return;
                                 }
                             }
 
@@ -655,12 +658,15 @@ namespace sydeNor
         private void dg1_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             if (e.ColumnIndex != 2) return;
-            // An edit that leaves the value unchanged does nothing. Text that is not a number is
-            // reverted to the value saved in CellBeginEdit.
+            // An edit that leaves the value unchanged does nothing. Text that is not a number, a
+            // size that is not positive and a size that another row already has are reverted to
+            // the value saved in CellBeginEdit.
             if (dg1.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString() == oldCellValue) return;
 
             double result;
-            if (!double.TryParse(dg1.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString(), out result))
+            if (!double.TryParse(dg1.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString(), out result) ||
+                result <= 0 || dg1.Rows.Cast<DataGridViewRow>().Count(r =>
+                    Math.Abs(double.Parse(r.Cells[2].Value.ToString()) - result) < 0.0001) > 1)
             {
                 dg1.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = oldCellValue;
             }

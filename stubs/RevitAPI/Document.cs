@@ -51,8 +51,13 @@ namespace Autodesk.Revit.DB
             return new Units(lengthUnits);
         }
 
+        /// <summary>
+        /// A rollback reads the snapshot back into the element objects and the FamilyManager that
+        /// callers hold, as these stay valid in Revit.
+        /// </summary>
         internal void Read(XElement root)
         {
+            Dictionary<int, Element> old = new Dictionary<int, Element>(elements);
             elements.Clear();
             Title = (string)root.Attribute("title") ?? "";
             IsFamilyDocument = (bool?)root.Attribute("family") ?? false;
@@ -60,7 +65,8 @@ namespace Autodesk.Revit.DB
                 (string)root.Attribute("units") ?? "DUT_FEET_FRACTIONAL_INCHES");
             activeViewId = new ElementId((int?)root.Attribute("activeView") ?? -1);
             selection = Ids((string)root.Attribute("selection"));
-            FamilyManager = IsFamilyDocument ? new FamilyManager(this) : null;
+            FamilyManager = IsFamilyDocument ? FamilyManager ?? new FamilyManager(this) : null;
+            if (FamilyManager != null) FamilyManager.Clear();
             foreach (XElement x in root.Elements())
             {
                 if (x.Name == "FamilyType" || x.Name == "FamilyParameter")
@@ -68,7 +74,9 @@ namespace Autodesk.Revit.DB
                 else
                 {
                     Type t = typeof(Element).Assembly.GetType("Autodesk.Revit.DB." + x.Name.LocalName, true);
-                    Element e = (Element)Activator.CreateInstance(t, true);
+                    Element e;
+                    if (!old.TryGetValue((int)x.Attribute("id"), out e) || e.GetType() != t)
+                        e = (Element)Activator.CreateInstance(t, true);
                     e.Document = this;
                     e.Read(x);
                     elements[e.Id.IntegerValue] = e;

@@ -86,6 +86,13 @@ namespace Autodesk.Revit.DB
                 throw new ArgumentException("The type name " + typeName + " is empty or already in use.");
         }
 
+        internal void Clear()
+        {
+            types.Clear();
+            parameters.Clear();
+            current = null;
+        }
+
         internal void Read(XElement x)
         {
             if (x.Name == "FamilyParameter")
