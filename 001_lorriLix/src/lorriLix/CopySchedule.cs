@@ -21,8 +21,8 @@ namespace lorriLix
         /// </summary>
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
-            UIApplication druidApp = commandData.Application;
-            UIDocument uiDoc = druidApp.ActiveUIDocument;
+            UIApplication uiapp = commandData.Application;
+            UIDocument uiDoc = uiapp.ActiveUIDocument;
 
             if (uiDoc.ActiveGraphicalView.ViewType != ViewType.Schedule)
             {
@@ -35,10 +35,10 @@ namespace lorriLix
             TableData scheduleData = viewSchedule.GetTableData();
             // Only the Body section is read, so the schedule's title and header rows are not
             // copied.
-            TableSectionData header = scheduleData.GetSectionData(SectionType.Body);
+            TableSectionData body = scheduleData.GetSectionData(SectionType.Body);
 
-            int rowCount = header.NumberOfRows;
-            int colCount = header.NumberOfColumns;
+            int rowCount = body.NumberOfRows;
+            int colCount = body.NumberOfColumns;
             string clipText = "";
 
             for (int row = 0; row < rowCount; row++)

@@ -16,7 +16,6 @@ namespace lorriLix
         {
             UIApplication uiapp = commandData.Application;
             UIDocument uiDoc = uiapp.ActiveUIDocument;
-            Document dDoc = uiDoc.Document;
 
             // The view check runs before Excel is started, so running this from any other view
             // never opens a workbook.
