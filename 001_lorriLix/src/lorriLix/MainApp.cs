@@ -62,55 +62,54 @@ namespace lorriLix
             // "Options" is the internal item name and must stay unique within the panel. "Export
             // to Excel" is the text shown on the button.
             PulldownButtonData bData = new PulldownButtonData("Options", "Export to Excel");
-            RibbonItem option = rp0.AddItem(bData);
-            PulldownButton ttoptions = option as PulldownButton;
+            PulldownButton optionsPulldown = rp0.AddItem(bData) as PulldownButton;
 
-            ttoptions.SetContextualHelp(this.help);
-            ttoptions.LargeImage = garnoDex.MainAppUtils.GetEmbeddedImage("lorriLix.Resources.ImportExcel32.png");
-            ttoptions.Image = garnoDex.MainAppUtils.GetEmbeddedImage("lorriLix.Resources.ImportExcel16.png");
-            ttoptions.ToolTip = "This tool allows you to export Revit schedules into an Excel file, using your own XLS template.";
-            ttoptions.LongDescription = "";
+            optionsPulldown.SetContextualHelp(this.help);
+            optionsPulldown.LargeImage = garnoDex.MainAppUtils.GetEmbeddedImage("lorriLix.Resources.ImportExcel32.png");
+            optionsPulldown.Image = garnoDex.MainAppUtils.GetEmbeddedImage("lorriLix.Resources.ImportExcel16.png");
+            optionsPulldown.ToolTip = "This tool allows you to export Revit schedules into an Excel file, using your own XLS template.";
+            optionsPulldown.LongDescription = "";
 
             // Add a push buttons to contents:
 
-            pushButton1 = ttoptions.AddPushButton(
+            pushButton1 = optionsPulldown.AddPushButton(
                 new PushButtonData("Open active Schedule in Excel", "Open active Schedule in Excel", ExecutingAssemblyPath, "lorriLix.OpenInExcel"));
             pushButton1.SetContextualHelp(this.help);
             // The tooltip and long description are copied from the pulldown as they stand at this
             // point. The pulldown text must therefore be set before these lines to reach the
             // sub-buttons.
-            pushButton1.ToolTip = ttoptions.ToolTip;
-            pushButton1.LongDescription = ttoptions.LongDescription;
+            pushButton1.ToolTip = optionsPulldown.ToolTip;
+            pushButton1.LongDescription = optionsPulldown.LongDescription;
 
             // Separators split the menu into an open group, a save group and a settings group.
-            ttoptions.AddSeparator();
+            optionsPulldown.AddSeparator();
 
             //Save options
 
-            pushButton4 = ttoptions.AddPushButton(
+            pushButton4 = optionsPulldown.AddPushButton(
                 new PushButtonData("Save active Schedule to Excel", "Save active Schedule to Excel", ExecutingAssemblyPath, "lorriLix.SaveActive"));
             pushButton4.SetContextualHelp(this.help);
-            pushButton4.ToolTip = ttoptions.ToolTip;
-            pushButton4.LongDescription = ttoptions.LongDescription;
+            pushButton4.ToolTip = optionsPulldown.ToolTip;
+            pushButton4.LongDescription = optionsPulldown.LongDescription;
 
-            pushButton5 = ttoptions.AddPushButton(
+            pushButton5 = optionsPulldown.AddPushButton(
                 new PushButtonData("Save selected Schedules to Excel (1 file per schedule)", "Save selected Schedules to Excel (1 file per schedule)", ExecutingAssemblyPath, "lorriLix.SaveMultipleFiles"));
             pushButton5.SetContextualHelp(this.help);
-            pushButton5.ToolTip = ttoptions.ToolTip;
-            pushButton5.LongDescription = ttoptions.LongDescription;
+            pushButton5.ToolTip = optionsPulldown.ToolTip;
+            pushButton5.LongDescription = optionsPulldown.LongDescription;
 
-            pushButton6 = ttoptions.AddPushButton(
+            pushButton6 = optionsPulldown.AddPushButton(
                 new PushButtonData("Save selected Schedules to Excel (single file, 1 sheet per schedule)", "Save selected Schedules to Excel (single file, 1 sheet per schedule)", ExecutingAssemblyPath, "lorriLix.SaveMultipleSheets"));
             pushButton6.SetContextualHelp(this.help);
-            pushButton6.ToolTip = ttoptions.ToolTip;
-            pushButton6.LongDescription = ttoptions.LongDescription;
+            pushButton6.ToolTip = optionsPulldown.ToolTip;
+            pushButton6.LongDescription = optionsPulldown.LongDescription;
 
-            ttoptions.AddSeparator();
-            pushButton7 = ttoptions.AddPushButton(
+            optionsPulldown.AddSeparator();
+            pushButton7 = optionsPulldown.AddPushButton(
                 new PushButtonData("Settings / Info", "Settings / Info", ExecutingAssemblyPath, "lorriLix.OpenSettings"));
             pushButton7.SetContextualHelp(this.help);
-            pushButton7.ToolTip = ttoptions.ToolTip;
-            pushButton7.LongDescription = ttoptions.LongDescription;
+            pushButton7.ToolTip = optionsPulldown.ToolTip;
+            pushButton7.LongDescription = optionsPulldown.LongDescription;
 
 
             return Result.Succeeded;
