@@ -101,7 +101,7 @@ namespace garnoDex
                 {
                     // If the panel cannot be created on the custom tab, it falls back to the
                     // Add-Ins tab.
-                    rp = this.app.CreateRibbonPanel(panelName); ;
+                    rp = this.app.CreateRibbonPanel(panelName);
                 }
             }
 
@@ -132,7 +132,7 @@ namespace garnoDex
                 String htmPath = System.IO.Path.Combine(fileInfo.Directory.Parent.FullName, "Resources/help.htm");
                 // The path is built but its existence is not checked. Null is returned only when
                 // building the path throws.
-                FileInfo htpmFileInfo = new FileInfo(htmPath);
+                FileInfo htmFileInfo = new FileInfo(htmPath);
 
                 return new ContextualHelp(ContextualHelpType.Url, htmPath);
             }
