@@ -39,16 +39,16 @@ namespace pririRio
             //Pulldown button
             PulldownButtonData pulldownButtonData_LinksVisibility = new PulldownButtonData("Options", "RVT/IFC/CAD Link\nVisibility Manager");
             // AddItem returns RibbonItem, so the cast yields null if the item is not a pulldown;
-            // every later use of splitButton_LinksVisibility depends on it being non-null.
-            PulldownButton splitButton_LinksVisibility = panel_LinksVisibility.AddItem(pulldownButtonData_LinksVisibility) as PulldownButton;
-            splitButton_LinksVisibility.ToolTip = "This tool allows you to hide or unhide a link (RVT model, IFC model or CAD import) in several views at once.";
-            splitButton_LinksVisibility.LongDescription = "Select the desired link in the add-in interface, then use the checkboxes in the view browser to hide or unhide the link instance.";
-            splitButton_LinksVisibility.SetContextualHelp(help);
+            // every later use of pulldownButton_LinksVisibility depends on it being non-null.
+            PulldownButton pulldownButton_LinksVisibility = panel_LinksVisibility.AddItem(pulldownButtonData_LinksVisibility) as PulldownButton;
+            pulldownButton_LinksVisibility.ToolTip = "This tool allows you to hide or unhide a link (RVT model, IFC model or CAD import) in several views at once.";
+            pulldownButton_LinksVisibility.LongDescription = "Select the desired link in the add-in interface, then use the checkboxes in the view browser to hide or unhide the link instance.";
+            pulldownButton_LinksVisibility.SetContextualHelp(help);
 
             // The resource name is namespace plus folder plus file name; moving or renaming the
             // PNG or changing the default namespace makes the lookup miss.
-            splitButton_LinksVisibility.LargeImage = MainAppUtils.GetEmbeddedImage("pririRio.Resources.linkVisib32.png");
-            splitButton_LinksVisibility.Image = MainAppUtils.GetEmbeddedImage("pririRio.Resources.linkVisib16.png");
+            pulldownButton_LinksVisibility.LargeImage = MainAppUtils.GetEmbeddedImage("pririRio.Resources.linkVisib32.png");
+            pulldownButton_LinksVisibility.Image = MainAppUtils.GetEmbeddedImage("pririRio.Resources.linkVisib16.png");
 
             // The last two arguments name the assembly and full class name Revit loads when the
             // button is clicked; renaming RVTVisibilityCmd or its namespace breaks the button
@@ -57,7 +57,7 @@ namespace pririRio
                 ExecutingAssemblyPath, "pririRio.RVTVisibilityCmd");
 
             //Add a push button below pulldown
-            pushButton1 = splitButton_LinksVisibility.AddPushButton(RVTvisib_tool);
+            pushButton1 = pulldownButton_LinksVisibility.AddPushButton(RVTvisib_tool);
 
             pushButton1.ToolTip = "This tool allows you to hide or unhide a link (RVT model, IFC model or CAD import) in several views at once.";
             pushButton1.LongDescription = "Select the desired link in the add-in interface, then use the checkboxes in the view browser to hide or unhide the link instance.";
@@ -67,7 +67,7 @@ namespace pririRio
                 ExecutingAssemblyPath, "pririRio.IFCVisibilityCmd");
 
             //Add a push button below pulldown
-            pushButton2 = splitButton_LinksVisibility.AddPushButton(IFCvisib_tool);
+            pushButton2 = pulldownButton_LinksVisibility.AddPushButton(IFCvisib_tool);
 
             pushButton2.ToolTip = "This tool allows you to hide or unhide a link (RVT model, IFC model or CAD import) in several views at once.";
             pushButton2.LongDescription = "Select the desired link in the add-in interface, then use the checkboxes in the view browser to hide or unhide the link instance.";
@@ -79,7 +79,7 @@ namespace pririRio
                 ExecutingAssemblyPath, "pririRio.CADVisibilityCmd");
 
             //Add a push button below pulldown
-            pushButton3 = splitButton_LinksVisibility.AddPushButton(CADvisib_tool);
+            pushButton3 = pulldownButton_LinksVisibility.AddPushButton(CADvisib_tool);
 
             pushButton3.ToolTip = "This tool allows you to hide or unhide a link (RVT model, IFC model or CAD import) in several views at once.";
             pushButton3.LongDescription = "Select the desired link in the add-in interface, then use the checkboxes in the view browser to hide or unhide the link instance.";

@@ -40,10 +40,10 @@ namespace ixneNex
             RibbonPanel panel = fenvitecUtils.CreatePanel("Quick Commands");
             // "Options" is the internal name and must be unique within the panel; "SoldeRo" is
             // the visible caption.
-            PulldownButtonData settings =
+            PulldownButtonData pulldownButtonData =
                 new PulldownButtonData("Options", "SoldeRo");
             PulldownButton ribbonPanelPullDownButton =
-                panel.AddItem(settings) as PulldownButton;
+                panel.AddItem(pulldownButtonData) as PulldownButton;
             ribbonPanelPullDownButton.SetContextualHelp(help);
             // Embedded resource names are the default namespace plus folder plus file name; they
             // must match exactly.
