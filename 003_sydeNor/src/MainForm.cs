@@ -78,7 +78,6 @@ namespace sydeNor
         public MainForm(UIDocument uidoc_)
         {
             InitializeComponent();
-            var resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
 
             disabledColor = Color.FromArgb(235, 235, 235);
 
@@ -465,11 +464,11 @@ namespace sydeNor
                              decimal.ToDouble(numericUpDown1.Value);
 
             // If a row already has this size, that row is focused instead of adding a duplicate.
-            int currentSizeExists = CheckSizeExists(newSize);
+            int existingRowIndex = CheckSizeExists(newSize);
 
-            if (currentSizeExists != -1)
+            if (existingRowIndex != -1)
             {
-                dg1.CurrentCell = dg1.Rows[currentSizeExists].Cells[2];
+                dg1.CurrentCell = dg1.Rows[existingRowIndex].Cells[2];
             }
             else
             {
@@ -501,12 +500,12 @@ namespace sydeNor
             // Sizes must stay positive, so a step that would reach zero or below is ignored.
             if (newSize <= 0) return;
 
-            int currentSizeExists = CheckSizeExists(newSize);
+            int existingRowIndex = CheckSizeExists(newSize);
 
 
-            if (currentSizeExists != -1)
+            if (existingRowIndex != -1)
             {
-                dg1.CurrentCell = dg1.Rows[currentSizeExists].Cells[2];
+                dg1.CurrentCell = dg1.Rows[existingRowIndex].Cells[2];
             }
             else
             {
@@ -701,8 +700,8 @@ namespace sydeNor
         /// </summary>
         private void dg1_SortCompare(object sender, DataGridViewSortCompareEventArgs e)
         {
-            AlphanumComparatorFast ss = new AlphanumComparatorFast();
-            e.SortResult = ss.Compare(e.CellValue1, e.CellValue2);
+            AlphanumComparatorFast comparer = new AlphanumComparatorFast();
+            e.SortResult = comparer.Compare(e.CellValue1, e.CellValue2);
             e.Handled = true;
         }
 
